@@ -373,12 +373,12 @@ namespace UnityEngine.SceneManagement
         public void RunFrame()
         {
             Begin();
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in Active<MonoBehaviour>())
                 if (script.gameObject.activeSelf)
                     script.Call("FixedUpdate");
             Step(Time.fixedDeltaTime);
             Begin();
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in Active<MonoBehaviour>())
                 if (script.gameObject.activeSelf)
                     script.Call("Update");
 
@@ -409,7 +409,7 @@ namespace UnityEngine.SceneManagement
         {
             foreach (GameObject obj in objects.ToArray())
                 Wake(obj);
-            foreach (MonoBehaviour script in Scripts())
+            foreach (MonoBehaviour script in Active<MonoBehaviour>())
             {
                 if (script.gameObject.activeSelf && !script.started)
                 {
@@ -428,11 +428,6 @@ namespace UnityEngine.SceneManagement
                         if (component is T typed)
                             found.Add(typed);
             return found;
-        }
-
-        List<MonoBehaviour> Scripts()
-        {
-            return Active<MonoBehaviour>();
         }
 
         // Velocities move bodies; a collider on a body that comes to overlap another enters it
