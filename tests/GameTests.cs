@@ -52,11 +52,17 @@ public class GameTests
         Assert.Equal(white_text, game.white_text.text);
     }
 
-    // From the welcome to a round: player 1 blows, player 2 moves on to the title, the level, then the round
-    void ToRound()
+    // From the welcome to the title: player 1 blows, then player 2
+    void ToTitle()
     {
         TapUntil(1, "HOLD ON");
         TapUntil(2, "~ INTERTWINED ~");
+    }
+
+    // On from the title to the level, then the round
+    void ToRound()
+    {
+        ToTitle();
         Tap(2);
         Tap(1);
     }
@@ -121,8 +127,7 @@ public class GameTests
     [Fact]
     public void TitleShowsCreditsUntilAFreshPress()
     {
-        TapUntil(1, "HOLD ON");
-        TapUntil(2, "~ INTERTWINED ~");
+        ToTitle();
         Texts("~ INTERTWINED ~", "~ INTERTWINED ~");
         Assert.True(Named("WhiteCredits")[0].activeSelf);
         Assert.True(Named("BlackCredits")[0].activeSelf);
@@ -136,8 +141,7 @@ public class GameTests
     [Fact]
     public void BuildLaysMirroredRowsWithWallsClipsAndJets()
     {
-        TapUntil(1, "HOLD ON");
-        TapUntil(2, "~ INTERTWINED ~");
+        ToTitle();
         Tap(2);
         Texts("PRESS ANY KEY", "PRESS ANY KEY");
         Assert.Equal(32, Named("Pipe(Clone)").Length);
