@@ -99,6 +99,13 @@ public class GameTests
         game.MidiKeyboard(1).PressKey("C3", 1f);
         game.MidiKeyboard(3).PressKey("D#3", 1f);
         Assert.Equal(before, midi.windPlayer1.Concat(midi.windPlayer2));
+
+        // A keyboard already connected when the scene starts plays as well
+        GameScene connected = new GameScene();
+        connected.MidiKeyboard(1);
+        connected.scene.RunFrame();
+        connected.MidiKeyboard(1).PressKey("D#3", 0.5f);
+        Assert.Equal(0.5f, connected.main.GetComponent<MidiInput>().windPlayer1[1]);
     }
 
     [Fact]
@@ -236,6 +243,18 @@ public class GameTests
 
         Frames(60);
         Assert.Empty(Named(effect));
+    }
+
+    [Fact]
+    public void AWallSetToWinBeforeItsStartWins()
+    {
+        ToRound();
+        // Spawned and set in one step, before the wall's Start
+        GameObject wall = UnityEngine.Object.Instantiate(game.main.GetComponent<BuildLevel>().wall, new Vector3(-6, 0, 0), Quaternion.Euler(Vector3.zero));
+        wall.GetComponent<WallBehavior>().SetMode(1);
+        GameObject.Find("P1").transform.position = new Vector3(-6, 0, 0);
+        Frames(2);
+        Texts("YOU WIN", "YOU LOSE");
     }
 
     [Fact]

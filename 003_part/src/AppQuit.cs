@@ -7,7 +7,7 @@ public class AppQuit : MonoBehaviour
     void Update()
     {
         // Keyboard.current is null when no keyboard is connected.
-        if (Keyboard.current.escapeKey.wasPressedThisFrame)
+        if (Keyboard.current != null && Keyboard.current.escapeKey.wasPressedThisFrame)
         {
             // Application.Quit is ignored in the Editor.
             Application.Quit();

@@ -99,8 +99,7 @@ public class LevelData : MonoBehaviour
         walls.black_left = null;
         walls.black_right = null;
         walls.white_left = null;
-        // black_right is set twice and white_right is never cleared here.
-        walls.black_right = null;
+        walls.white_right = null;
     }
 
 

@@ -21,9 +21,8 @@ public class MidiInput : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// Only devices added after Start are hooked, so a keyboard already connected when the
-		// scene loads raises no note events here.
-		InputSystem.onDeviceChange += (device, change) =>
+		// Hooks each keyboard that is added, and below those already connected
+		System.Action<InputDevice, InputDeviceChange> on_device_change = (device, change) =>
 			{
 				if (change != InputDeviceChange.Added)
 					return;
@@ -220,6 +219,9 @@ public class MidiInput : MonoBehaviour
 					}; //end binding funciton for when notes are off
 
 			}; //end binding function for when devices detected
+		InputSystem.onDeviceChange += on_device_change;
+		foreach (InputDevice device in InputSystem.devices)
+			on_device_change (device, InputDeviceChange.Added);
 		
 	} //end start
 	

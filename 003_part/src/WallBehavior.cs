@@ -3,16 +3,12 @@ using UnityEngine;
 public class WallBehavior : MonoBehaviour
 {
 	private const float force = 0.5f;
-	/// <summary>
-	/// Defaults to knockback in Start, so a mode set before Start runs is overwritten back to 0.
-	/// </summary>
-	private int mode; //0 is knockback; 1 is win condition
+	private int mode = 0; //0 is knockback; 1 is win condition
 	private LevelData level_data;
 
 	// Use this for initialization
 	void Start ()
 	{
-		mode = 0;	
 		level_data = GameObject.Find("Main").GetComponent <LevelData> ();
 	}
 	
