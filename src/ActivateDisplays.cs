@@ -4,8 +4,6 @@ public class ActivateDisplays : MonoBehaviour
 {
     void Awake()
     {
-        int number_of_displays = Display.displays.Length;
-
         // Display 0 is always active, so activation starts at index 1; extra displays cannot be
         // deactivated once activated.
         for (int i = 1; i < Display.displays.Length; i++)
