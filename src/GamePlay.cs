@@ -285,7 +285,7 @@ public class GamePlay : MonoBehaviour
 
         // Check endgame
         Vector3 position = Vector3.zero;
-        Quaternion rot = Quaternion.Euler(new Vector3(0, 0, 0));
+        Quaternion rot = Quaternion.Euler(Vector3.zero);
         // Both flags are checked; on a draw black's text wins because it is written last.
         if (level_data.white_wins)
         {
