@@ -38,7 +38,7 @@ public class BuildLevel : MonoBehaviour
     public void BuildPipes()
     {
         Vector3     position         = Vector3.zero;
-        Vector3     init_pos         = Vector3.zero;
+        Vector3     black_pos        = Vector3.zero;
         Quaternion  rot              = Quaternion.Euler(Vector3.zero);
         Vector3     tmp              = Vector3.zero;
 
@@ -57,23 +57,23 @@ public class BuildLevel : MonoBehaviour
 
             // Calculate Top white pipe instance
             position  = white_position.transform.position;
-            init_pos  = black_position.transform.position; 
+            black_pos = black_position.transform.position; 
             // Half the row width less half a pipe, so columns are centred on the anchor; with 8
             // pipes, width = 3.5 and x runs from -3.5 to +3.5.
             width     = number_of_pipes / 2.0f * PIPE_WIDTH - 0.5f; 
             // White columns run left to right from the white anchor.
             position.x -= width - i * PIPE_WIDTH;
             // Black columns run right to left from the black anchor, mirroring the white row.
-            init_pos.x += width - i * PIPE_WIDTH;
+            black_pos.x += width - i * PIPE_WIDTH;
 
 
 
             // Top pipes sit APERTURE_SIZE above the anchor, leaving a 6.4 gap to the bottom pipe
             // before variation.
             position.y += APERTURE_SIZE;
-            init_pos.y += APERTURE_SIZE;
+            black_pos.y += APERTURE_SIZE;
             position.y += variation;
-            init_pos.y += variation;
+            black_pos.y += variation;
 
             // Instantiate pipe
             pipe_instance = Instantiate(pipe_prefab, position, rot);
@@ -100,7 +100,7 @@ public class BuildLevel : MonoBehaviour
 
 
             // Instantiate black top pipe instance
-            pipe_instance = Instantiate(pipe_prefab, init_pos, rot);
+            pipe_instance = Instantiate(pipe_prefab, black_pos, rot);
 
             // Inherit material property
             pipe_instance.GetComponent<Renderer>().material = black_material;
@@ -124,13 +124,13 @@ public class BuildLevel : MonoBehaviour
             position.y = white_position.transform.position.y;
             // Y is reset to the anchor because the top pass already added APERTURE_SIZE and
             // variation.
-            init_pos.y = black_position.transform.position.y;
+            black_pos.y = black_position.transform.position.y;
             
             position.y -= APERTURE_SIZE;
-            init_pos.y -= APERTURE_SIZE;
+            black_pos.y -= APERTURE_SIZE;
 
             position.y += variation;
-            init_pos.y += variation;
+            black_pos.y += variation;
             
 
 
@@ -153,7 +153,7 @@ public class BuildLevel : MonoBehaviour
 
 
             // Instantiate black bot pipe instance
-            pipe_instance = Instantiate(pipe_prefab, init_pos, rot);
+            pipe_instance = Instantiate(pipe_prefab, black_pos, rot);
             
             // Inherit material property
             pipe_instance.GetComponent<Renderer>().material = black_material;
