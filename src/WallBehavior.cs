@@ -52,7 +52,7 @@ public class WallBehavior : MonoBehaviour
 			break; //end case 0 / knockback
 		//this is a win region - a player has fallen in
 		case 1:
-			// Falling in makes the opponent win: P1 entering sets white_wins, P2 entering sets
+			// Falling in makes that player win: P1 entering sets white_wins, P2 entering sets
 			// black_wins.
 			if (other.gameObject.name == "P1") {
 				level_data.white_wins = true;
